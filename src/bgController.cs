@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SimpleJSON;
 using System.IO;
 public class bgController : MonoBehaviour {
     public Transform background1;

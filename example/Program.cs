@@ -1,0 +1,47 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The example host: plays the Android activity. It opens the menu, starts the game, sends the enemy
+/// table and the settings (the first argument, else a Test button's), drags the plane 0.5 to the
+/// right and runs frames until the game sends "gameOver" or the seconds (second argument) pass.
+/// </summary>
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        float seconds = args.Length > 1 ? float.Parse(args[1], CultureInfo.InvariantCulture) : 120;
+        UnityEngine.Random.InitState(1);
+        Scenes.Register();
+        Host.LoadScene(0);
+        Host.Frame();
+        GameObject.Find("PlayGameBtn").GetComponent<Button>().OnPointerClick(null);
+        Host.Frame();
+        Host.Frame();
+
+        GameObject dataInfo = GameObject.Find("DataInfo");
+        dataInfo.SendMessage("EnemyInformation", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "enemy.json")));
+        if (args.Length > 0)
+            dataInfo.SendMessage("AndroidToU3dCallBack", args[0]);
+        else
+            GameObject.Find("testBtn1").GetComponent<Button>().OnPointerClick(null);
+        Host.Frame();
+        Host.Frame();
+
+        Vector3 plane = Camera.main.WorldToScreenPoint(GameObject.Find("Hero").transform.position);
+        Vector3 right = Camera.main.WorldToScreenPoint(Vector3.zero + new Vector3(0.5f, 0, 0)) - Camera.main.WorldToScreenPoint(Vector3.zero);
+        Host.MouseDown(plane);
+        Host.Frame();
+        Host.MouseMove(plane + right);
+        Host.Frame();
+        Host.MouseUp(plane + right);
+        Host.Frame();
+
+        for (float t = 0; t < seconds && !Host.Quit && !AndroidJavaObject.Sent.Any(line => line.Contains(".gameOver(")); t += 1 / 60f)
+            Host.Frame();
+    }
+}
