@@ -1,11 +1,12 @@
 // The engine's stand-in (not the engine): the player loop and the host's side of it (the build's
-// scene list, frames, the mouse, focus, the EventSystem's drag calls), with Time, Input, Screen,
+// scene list, frames, the mouse, focus), with Time, Input, Screen,
 // Camera, Debug, Application and SceneManager.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.EventSystems;
+
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
 
 namespace UnityEngine
 {
@@ -84,21 +85,6 @@ namespace UnityEngine
         public static void Focus(bool focus)
         {
             foreach (var go in objects.Where(o => o.activeInHierarchy).ToList()) Send(go, "OnApplicationFocus", focus);
-        }
-
-        /// <summary>The EventSystem's calls for a drag of card along path, dropped on zone (or on nothing).</summary>
-        public static void DragAndDrop(GameObject card, GameObject zone, params Vector2[] path)
-        {
-            var e = new PointerEventData { pointerDrag = card, position = path[0] };
-            card.GetComponent<IBeginDragHandler>().OnBeginDrag(e);
-            zone?.GetComponent<IPointerEnterHandler>().OnPointerEnter(e);
-            foreach (var p in path)
-            {
-                e.position = p;
-                card.GetComponent<IDragHandler>().OnDrag(e);
-            }
-            zone?.GetComponent<IDropHandler>().OnDrop(e);
-            card.GetComponent<IEndDragHandler>().OnEndDrag(e);
         }
 
         static List<MonoBehaviour> Behaviours() =>
