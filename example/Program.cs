@@ -7,11 +7,14 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The example host: plays the Android activity. It opens the menu, starts the game, sends the enemy
-/// table and the settings (the first argument, else a Test button's), drags the plane 0.5 to the
-/// right and runs frames until the game sends "gameOver" or the seconds (second argument) pass.
+/// table and the settings (the first argument, else the Test buttons' string), drags the plane 0.5 to
+/// the right and runs frames until the game sends "gameOver" or the seconds (second argument) pass.
 /// </summary>
 public static class Program
 {
+    /// <summary>The Test buttons' string: group 6 level 2, six lives, state 1, sound and music on.</summary>
+    public const string Settings = "1:1-2:1-3:300-4:6-5:1-6:6-7:1-8:1-9:1-10:11-11:6-12:2-13:10-14:20-15:20";
+
     public static void Main(string[] args)
     {
         float seconds = args.Length > 1 ? float.Parse(args[1], CultureInfo.InvariantCulture) : 120;
@@ -25,10 +28,7 @@ public static class Program
 
         GameObject dataInfo = GameObject.Find("DataInfo");
         dataInfo.SendMessage("EnemyInformation", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "enemy.json")));
-        if (args.Length > 0)
-            dataInfo.SendMessage("AndroidToU3dCallBack", args[0]);
-        else
-            GameObject.Find("testBtn1").GetComponent<Button>().OnPointerClick(null);
+        dataInfo.SendMessage("AndroidToU3dCallBack", args.Length > 0 ? args[0] : Settings);
         Host.Frame();
         Host.Frame();
 

@@ -367,6 +367,7 @@ public class GameTests
         var sprite = Play.Find<SpriteRenderer>("background2").sprite;
         Assert.Equal(3533, sprite.texture.height);
         Assert.Equal(160, sprite.textureRect.height);
+        File.Delete(file);
     }
 
     [Fact]

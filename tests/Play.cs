@@ -10,8 +10,7 @@ using Xunit;
 /// <summary>The host's part in the tests: the example's scenes, the activity's messages, clicks and drags.</summary>
 static class Play
 {
-    /// <summary>The Test buttons' string: group 6 level 2, six lives, state 1, sound and music on.</summary>
-    public const string Settings = "1:1-2:1-3:300-4:6-5:1-6:6-7:1-8:1-9:1-10:11-11:6-12:2-13:10-14:20-15:20";
+    public const string Settings = Program.Settings;
 
     /// <summary>Loads scene index after a fresh start; a returning player has seen the guide.</summary>
     public static void Scene(int index, bool newPlayer = false)
