@@ -90,9 +90,9 @@ public class GameTests
     {
         Play.Game(NoAwards);
         Manager.isStopSpawn = true;
-        Host.Run(0.5f);
+        Host.Run(2);
         var bullets = Play.Active("bullet1(Clone)");
-        Assert.InRange(bullets.Length, 2, 3);
+        Assert.InRange(bullets.Length, 4, 5);
         Assert.All(bullets, b => Assert.Equal(0, b.transform.position.x, 3));
         Play.Spawn("enemy0", new Vector3(0, 1, 0));
         Host.Run(0.3f);
@@ -107,6 +107,8 @@ public class GameTests
         Manager.isStopSpawn = true;
         Host.Frame();
         var laser = GameObject.Find("Laser");
+        laser.transform.position = Vector3.zero;
+        Host.Frame();
         Assert.Equal(GameObject.Find("Gun").transform.position, laser.transform.position);
         Assert.Equal(3, laser.GetComponentInChildren<ParticleSystem>().main.startSize);
         Assert.Empty(Play.Active("bullet1(Clone)"));

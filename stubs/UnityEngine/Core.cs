@@ -23,7 +23,7 @@ namespace UnityEngine
         {
             var go = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<Object, Object>();
-            var copy = CloneTree(go, null, map);
+            CloneTree(go, null, map);
             foreach (var pair in map) CopyFields(pair.Key, pair.Value, map);
             return (T)map[original];
         }
@@ -35,7 +35,7 @@ namespace UnityEngine
             return copy;
         }
 
-        static GameObject CloneTree(GameObject go, Transform parent, Dictionary<Object, Object> map)
+        static void CloneTree(GameObject go, Transform parent, Dictionary<Object, Object> map)
         {
             var copy = new GameObject(go.name + (parent == null ? "(Clone)" : ""));
             copy.tag = go.tag;
@@ -49,11 +49,8 @@ namespace UnityEngine
                 copy.components.Add(cc);
                 map[c] = cc;
             }
-            copy.transform.localPosition = go.transform.localPosition;
-            copy.transform.eulerAngles = go.transform.eulerAngles;
             if (parent != null) copy.transform.SetParent(parent, false);
             foreach (var child in go.transform.children) CloneTree(child.gameObject, copy.transform, map);
-            return copy;
         }
 
         // Copies what the engine would serialize: public fields and the engine's own state; references
