@@ -119,8 +119,9 @@ namespace UnityEngine
             foreach (var (a, b) in now)
             {
                 var message = touching.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
-                if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy) Send(a.gameObject, message, b);
-                if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy) Send(b.gameObject, message, a);
+                // Each side while both are still active: an object the first message pooled gets no second.
+                foreach (var (self, other) in new[] { (a, b), (b, a) })
+                    if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy) Send(self.gameObject, message, other);
             }
             touching = now;
         }
