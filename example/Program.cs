@@ -23,7 +23,7 @@ public static class Program
         Host.LoadScene(0);
         Host.Frame();
         GameObject.Find("PlayGameBtn").GetComponent<Button>().OnPointerClick(null);
-        Host.Frame();
+        Host.Frame(); // scene 1 is built at the end of this frame
         Host.Frame();
 
         GameObject dataInfo = GameObject.Find("DataInfo");
@@ -32,13 +32,14 @@ public static class Program
         Host.Frame();
         Host.Frame();
 
-        Vector3 plane = Camera.main.WorldToScreenPoint(GameObject.Find("Hero").transform.position);
-        Vector3 right = Camera.main.WorldToScreenPoint(Vector3.zero + new Vector3(0.5f, 0, 0)) - Camera.main.WorldToScreenPoint(Vector3.zero);
-        Host.MouseDown(plane);
+        Vector3 plane = GameObject.Find("Hero").transform.position;
+        Vector3 from = Camera.main.WorldToScreenPoint(plane);
+        Vector3 to = Camera.main.WorldToScreenPoint(plane + new Vector3(0.5f, 0, 0));
+        Host.MouseDown(from);
         Host.Frame();
-        Host.MouseMove(plane + right);
+        Host.MouseMove(to);
         Host.Frame();
-        Host.MouseUp(plane + right);
+        Host.MouseUp(to);
         Host.Frame();
 
         for (float t = 0; t < seconds && !Host.Quit && !AndroidJavaObject.Sent.Any(line => line.Contains(".gameOver(")); t += 1 / 60f)
