@@ -148,8 +148,8 @@ public class DataInfo : MonoBehaviour
     {
         if (androidQueue.Count > 0)
         {
-            // Only the newest string in infoStr is parsed. Each pass removes just one matching
-            // entry from the queue.
+            // The oldest message is parsed and taken off the queue, one a frame.
+            infoStr = androidQueue[0];
             if (infoStr != null)
             {
                 AnalyticalData(infoStr);

@@ -17,6 +17,8 @@ public class DownLoadImage : MonoBehaviour
     {
         WWW wLoader = new WWW("http://localhost:8080/my_pic/1.png");
         yield return wLoader;
+        // A failed download leaves the background as it is.
+        if (!string.IsNullOrEmpty(wLoader.error)) yield break;
         // A 1x1 texture is a placeholder. LoadImage resizes it to the image size.
         Texture2D t2d = new Texture2D(1, 1);
         t2d.LoadImage(wLoader.bytes);

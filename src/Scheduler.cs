@@ -59,7 +59,7 @@ public class Scheduler : Singleton<Scheduler>
         int len = allAction.Count;
         if (len > 0)
         {
-            // Walks backwards so RemoveAt(i) never shifts an entry not yet visited. Timers added
+            // Walks backwards so removing this entry never shifts one not yet visited. Timers added
             // by a callback land at the end and are not run this frame.
             for (int i = len - 1; i >= 0; i--)
             {
@@ -85,7 +85,8 @@ public class Scheduler : Singleton<Scheduler>
                                 ser.action.Invoke();
                             if (ser.repeat == 0)
                             {
-                                allAction.RemoveAt(i);
+                                // By entry, not index: the callback may have unregistered it already.
+                                allAction.Remove(ser);
                             }
                         }
                         else

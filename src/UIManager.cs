@@ -132,6 +132,8 @@ public class UIManager : MonoBehaviour
     public void BoombToCollectCurrency(int count, Vector3 startPos, Vector3 to)
     {
         this.startPos = startPos;
+        // The coins fly inside parentOfCurrency, made again after StopAni destroyed it.
+        if (parentOfCurrency == null) CreateParent();
         // Integer division, so maxCurrency must not be zero. Example: count 250, maxCurrency 100,
         // maxIcon 20 gives 2*20 = 40, clamped to 20. Any count below maxCurrency gives 0, which
         // becomes minIcon.
@@ -263,6 +265,7 @@ public class UIManager : MonoBehaviour
         var go = PrefabPool.Instance.Get("collectGold");
         // Needed for a freshly instantiated coin; one taken from the pool is already active.
         go.SetActive(true);
+        go.transform.SetParent(parentOfCurrency);
         go.transform.position = startPos;
 
         return go.transform;
@@ -281,29 +284,29 @@ public class UIManager : MonoBehaviour
 
     /// <summary>
     /// Rounds up to decimalsNum places, e.g. 1234 with 2 gives ceil(123.4) = 124, shown as "1.24K".
-    /// The arithmetic is in float, so large values keep only about 7 significant digits.
+    /// The arithmetic is in decimal, so an exact amount such as 1200 is not rounded up to "1.21K".
     /// </summary>
     private string TransUnit(long value, int decimalsNum)
     {
         if (value >= 1000000000000000)
         {
-            return (Mathf.CeilToInt(value * 1f / 1000000000000000 * Mathf.Pow(10, decimalsNum))) / Mathf.Pow(10, decimalsNum) + "BB";
+            return (Math.Ceiling(value * 1m / 1000000000000000 * (decimal)Mathf.Pow(10, decimalsNum))) / (decimal)Mathf.Pow(10, decimalsNum) + "BB";
         }
         else if (value >= 1000000000000)
         {
-            return (Mathf.CeilToInt(value * 1f / 1000000000000 * Mathf.Pow(10, decimalsNum))) / Mathf.Pow(10, decimalsNum) + "AA";
+            return (Math.Ceiling(value * 1m / 1000000000000 * (decimal)Mathf.Pow(10, decimalsNum))) / (decimal)Mathf.Pow(10, decimalsNum) + "AA";
         }
         else if (value >= 1000000000)
         {
-            return (Mathf.CeilToInt(value * 1f / 1000000000 * Mathf.Pow(10, decimalsNum))) / Mathf.Pow(10, decimalsNum) + "B";
+            return (Math.Ceiling(value * 1m / 1000000000 * (decimal)Mathf.Pow(10, decimalsNum))) / (decimal)Mathf.Pow(10, decimalsNum) + "B";
         }
         else if (value >= 1000000)
         {
-            return (Mathf.CeilToInt(value * 1f / 1000000 * Mathf.Pow(10, decimalsNum))) / Mathf.Pow(10, decimalsNum) + "M";
+            return (Math.Ceiling(value * 1m / 1000000 * (decimal)Mathf.Pow(10, decimalsNum))) / (decimal)Mathf.Pow(10, decimalsNum) + "M";
         }
         else if (value >= 1000)
         {
-            return (Mathf.CeilToInt(value * 1f / 1000 * Mathf.Pow(10, decimalsNum))) / Mathf.Pow(10, decimalsNum) + "K";
+            return (Math.Ceiling(value * 1m / 1000 * (decimal)Mathf.Pow(10, decimalsNum))) / (decimal)Mathf.Pow(10, decimalsNum) + "K";
         }
         else
         {

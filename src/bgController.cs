@@ -55,10 +55,13 @@ public class bgController : MonoBehaviour {
                 // gives 4, 6 wraps back to 0. A groupID of 0 or less gives a negative index.
                 int index = (groupID - 1) % 5;
                 // bulletSprits needs at least five entries, or this indexing throws.
-                ReplaceSprite(bgSprites[index], bulletSprits[4]);
+                ReplaceSprite(bgSprites[index], bulletSprits[index]);
 
-            // Effects are only switched on here and never off, so they stay active across later
-            // calls.
+            // Each call switches off the last background's effects before switching on its own.
+            cloud.SetActive(false);
+            snow.SetActive(false);
+            stone.SetActive(false);
+            line.SetActive(false);
             if (bgSprites[index].name == "xiagu" || bgSprites[index].name == "redaiyulin"|| bgSprites[index].name == "moku")
             {
                 cloud.SetActive(true);
@@ -81,7 +84,11 @@ public class bgController : MonoBehaviour {
         //上下两块背景
         spr1.sprite = sp1;
         spr2.sprite = sp1;
-
+        //子弹
+        for (int i = 0; i < spriteRenderers.Count; i++)
+        {
+            spriteRenderers[i].sprite = sp2;
+        }
     }
 public void LoadBackground(string str)
     {

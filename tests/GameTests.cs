@@ -43,6 +43,16 @@ public class GameTests
         Assert.Equal(300, DataInfo.Instance.planeAttack);
         Assert.Equal(GameState.Pause, Manager.gameState);
 
+        // Two messages before one frame: the older first, each once.
+        GameObject.Find("DataInfo").SendMessage("AndroidToU3dCallBack", Play.Settings.Replace("7:1", "7:3"));
+        Play.Send(Play.Settings);
+        Assert.Equal(GameState.Pause, Manager.gameState);
+        Host.Frame();
+        Assert.Equal(GameState.Runing, Manager.gameState);
+        Manager.transfromGameState(3);
+        Host.Frame();
+        Assert.Equal(GameState.Pause, Manager.gameState);
+
         Play.Game(Play.Settings.Replace("11:6", "11:7").Replace("12:2", "12:1"));
         Assert.Equal(3000000000000L, DataInfo.Instance.levelGold);
     }
@@ -208,11 +218,15 @@ public class GameTests
         }
         Take(AwardTypd.gold);
         Assert.Equal(1, Manager.awardGold);
-        Assert.StartsWith("60", Play.Find<Text>("score").text);
-        Assert.EndsWith("B", Play.Find<Text>("score").text);
+        Assert.Equal("60B", Play.Find<Text>("score").text);
         Assert.Equal(3, Play.Active("collectGold(Clone)").Length);
         Host.Run(1.2f);
         Assert.Empty(Play.Active("collectGold(Clone)"));
+        Take(AwardTypd.gold);
+        UIManager.Instance.StopAni();
+        Assert.Empty(Play.Active("collectGold(Clone)"));
+        Take(AwardTypd.gold);
+        Assert.Equal(3, Play.Active("collectGold(Clone)").Length);
         Take(AwardTypd.diamond);
         Assert.Equal(1, Manager.awardDiamond);
 
@@ -359,9 +373,12 @@ public class GameTests
         Assert.Equal("xueyuan", Play.Find<SpriteRenderer>("background2").sprite.name);
         Assert.NotNull(GameObject.Find("snow"));
         Assert.Null(GameObject.Find("cloud"));
+        // After the two halves come the bullets' renderers.
+        Assert.All(bg.GetComponentsInChildren<SpriteRenderer>()[2..], bullet => Assert.Same(bg.bulletSprits[2], bullet.sprite));
         bg.ChangeBg(9);
         Assert.NotNull(GameObject.Find("stone"));
         Assert.NotNull(GameObject.Find("line"));
+        Assert.Null(GameObject.Find("snow"));
 
         var file = Path.GetTempFileName();
         File.WriteAllBytes(file, Play.Png(1080, 3533));
@@ -375,6 +392,9 @@ public class GameTests
     [Fact]
     public void DownloadedImageBecomesBackground2()
     {
+        Play.Game();
+        Host.Frame();
+        Assert.Equal("xiagu", Play.Find<SpriteRenderer>("background2").sprite.name);
         using var listener = new HttpListener();
         listener.Prefixes.Add("http://localhost:8080/my_pic/");
         listener.Start();

@@ -93,9 +93,12 @@ public class RulesTests
         Assert.False(made.activeSelf);
 
         pool.CreateWithBack(Constant.BAOZHA, new Vector3(1, 2, 0));
+        pool.CreateWithBack(Constant.COLLECTGOLD, new Vector3(3, 3, 0));
         Assert.Equal(new Vector3(1, 2, 0), Assert.Single(Play.Active("baozha001(Clone)")).transform.position);
+        Assert.Equal(new Vector3(3, 3, 0), Assert.Single(Play.Active("collectGold(Clone)")).transform.position);
         Host.Run(1.6f);
         Assert.Empty(Play.Active("baozha001(Clone)"));
+        Assert.Empty(Play.Active("collectGold(Clone)"));
     }
 
     [Fact]

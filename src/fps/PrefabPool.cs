@@ -131,7 +131,7 @@ namespace fps
 
         public void CreateWithBack(string name,Vector3 pos)
         {
-            var go = Get("baozha001");
+            var go = Get(name);
             go.transform.position = pos;
             Singleton<Scheduler>.Instance.AddTimer(() => Back(name, go), 1.5f);
         }

@@ -150,10 +150,11 @@ namespace UnityEngine
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, new JsonSerializerOptions { IncludeFields = true });
     }
 
-    /// <summary>Fetches the URL when made; bytes is empty when that fails.</summary>
+    /// <summary>Fetches the URL when made; when that fails, bytes is empty and error says why.</summary>
     public class WWW
     {
         public byte[] bytes = new byte[0];
+        public string error;
 
         public WWW(string url)
         {
@@ -164,7 +165,8 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Debug.LogWarning("WWW " + url + ": " + e.Message);
+                error = e.Message;
+                Debug.LogWarning("WWW " + url + ": " + error);
             }
         }
     }
