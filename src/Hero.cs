@@ -93,7 +93,7 @@ public class Hero : MonoBehaviour
                 spriteRender.sprite = planeExplosionSprites[planeExplosionSprites.Length - 1];
                 if (timer > 0.8f)
                 {
-                    PrefabPool.Instance.Back("baozha001", explosionEffect);
+                    PrefabPool.Instance.Back(Constant.BAOZHA, explosionEffect);
                     timer = 0;
                     SendToAndroid();
                     GameManager._instance.SendToAndroid_U2A("recordPlayGameTimes", (long)GameManager._instance.gameTime);
@@ -228,7 +228,7 @@ public class Hero : MonoBehaviour
             }
             else
             {
-                explosionEffect = PrefabPool.Instance.Get("baozha001");
+                explosionEffect = PrefabPool.Instance.Get(Constant.BAOZHA);
                 isInvincible = true;
                 isDeath = true;
                 planeTail.SetActive(false);

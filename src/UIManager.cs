@@ -250,7 +250,7 @@ public class UIManager : MonoBehaviour
                 var pos = Vector3.Lerp(from, to, timer / timeToCollect);    // 线性插值
                 // 飞行时间
                 if (timer >= timeToCollect)
-                    fps.PrefabPool.Instance.Back("collectGold", target.gameObject);
+                    PrefabPool.Instance.Back(Constant.COLLECTGOLD, target.gameObject);
                 else
                     target.transform.position = pos;
             }
@@ -262,7 +262,7 @@ public class UIManager : MonoBehaviour
     Transform CreateCurrencyObj()
     {
         // 获取对象池对象
-        var go = PrefabPool.Instance.Get("collectGold");
+        var go = PrefabPool.Instance.Get(Constant.COLLECTGOLD);
         // Needed for a freshly instantiated coin; one taken from the pool is already active.
         go.SetActive(true);
         go.transform.SetParent(parentOfCurrency);
