@@ -210,8 +210,8 @@ public class Hero : MonoBehaviour
         {
 
             playerHpSlider.gameObject.SetActive(true);
-            SendToAndroid2(collider);
-            int beforeHell = Mathf.CeilToInt(playerHpSlider.value) - 1;
+            SendCrashToAndroid(collider);
+            int lifeLeft = Mathf.CeilToInt(playerHpSlider.value) - 1;
             playerHpSlider.value = playerHpSlider.value - 1;
             Debug.Log("撞击：" + playerHpSlider.value);
             GameManager._instance.ShowLifeNumber(Mathf.CeilToInt(playerHpSlider.value));  //在UI上更新生命值
@@ -220,7 +220,7 @@ public class Hero : MonoBehaviour
             {
                 soundManager.PlayAudio(attack_dead);
             }
-            if (beforeHell > 0)
+            if (lifeLeft > 0)
             {
                 isRelife = true;
                 isInvincible = true;
@@ -305,7 +305,7 @@ public class Hero : MonoBehaviour
         GameManager._instance.SendToAndroid_U2A("gameOver", str);
     }
 
-    public void SendToAndroid2(Collider2D collider)
+    public void SendCrashToAndroid(Collider2D collider)
     {
         Enemy enemy =collider.transform.GetComponent<Enemy>();
         if(enemy!=null)

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Scheduler : Singleton<Scheduler>
 {
-    List<Ser> allAction = new List<Ser>();
+    List<TimerItem> allAction = new List<TimerItem>();
 
     /// <summary>
     /// A looping timer that fires every 1 second until unregistered.
@@ -24,7 +24,7 @@ public class Scheduler : Singleton<Scheduler>
     /// <param name="delay">执行此方法间隔</param>
     public void AddTimer(Action action, float delay, bool loop = false, int repeat = 0)
     {
-        var obj = new Ser();
+        var obj = new TimerItem();
         obj.action = action;
         obj.loop = loop;
         obj.repeat = repeat;
@@ -63,39 +63,39 @@ public class Scheduler : Singleton<Scheduler>
             // by a callback land at the end and are not run this frame.
             for (int i = len - 1; i >= 0; i--)
             {
-                Ser ser = allAction[i];
+                TimerItem item = allAction[i];
 
-                ser.timer -= Time.deltaTime;
-                if (ser.timer <= 0)
+                item.timer -= Time.deltaTime;
+                if (item.timer <= 0)
                 {
                     // Resets to the full interval, so any overshoot past zero is dropped rather
                     // than carried over.
-                    ser.timer = ser.interval;
-                    if (ser.loop) //默认一直执行,只要不停止脚本
+                    item.timer = item.interval;
+                    if (item.loop) //默认一直执行,只要不停止脚本
                     {
-                        if (ser.action != null)
-                            ser.action.Invoke();
+                        if (item.action != null)
+                            item.action.Invoke();
                     }
                     else
                     {
-                        if (ser.repeat > 0) //更具你传的参数判断执行次数
+                        if (item.repeat > 0) //更具你传的参数判断执行次数
                         {
-                            ser.repeat--;
-                            if (ser.action != null)
-                                ser.action.Invoke();
-                            if (ser.repeat == 0)
+                            item.repeat--;
+                            if (item.action != null)
+                                item.action.Invoke();
+                            if (item.repeat == 0)
                             {
                                 // By entry, not index: the callback may have unregistered it already.
-                                allAction.Remove(ser);
+                                allAction.Remove(item);
                             }
                         }
                         else
                         {
                             // Removed before invoking, so the callback may add a new timer without
                             // this entry firing again.
-                            allAction.Remove(ser);
-                            if (ser.action != null)
-                                ser.action.Invoke();
+                            allAction.Remove(item);
+                            if (item.action != null)
+                                item.action.Invoke();
                         }
                     }
                 }
@@ -106,7 +106,7 @@ public class Scheduler : Singleton<Scheduler>
     /// <summary>
     /// 计时器的结构
     /// </summary>
-    class Ser
+    class TimerItem
     {
         public Action action;             //方法
         public float interval;            //时间间隔

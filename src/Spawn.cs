@@ -318,16 +318,16 @@ public class Spawn : MonoBehaviour
     /// </summary>
     public void EnemyDeadCreateAward(Vector3 pos)
     {
-        int personalityType = GetRandPersonalityType();
-        if (personalityType == 0)
+        int awardType = GetRandAwardType();
+        if (awardType == 0)
         {
             Instantiate(awardTypeGoldPrefab, pos, Quaternion.identity);
         }
-        else if (personalityType == 1)
+        else if (awardType == 1)
         {
             Instantiate(awardTypeHp, pos, Quaternion.identity);
         }
-        else if (personalityType == 2)
+        else if (awardType == 2)
         {
             Instantiate(awardTypeLevel, pos, Quaternion.identity);
         }
@@ -336,7 +336,7 @@ public class Spawn : MonoBehaviour
     /// <summary>
     /// 按概率随机出奖励类型
     /// </summary>
-    public int GetRandPersonalityType()
+    public int GetRandAwardType()
     {
         int[] randCount = new int[] { goldProbability, hpProbability, upProbability, 100 - goldProbability - hpProbability - upProbability };
         // Random.Range with ints excludes the maximum, so this rolls 1 to 100.

@@ -45,7 +45,7 @@ public class RulesTests
         spawn.EnemyDeadCreateAward(new Vector3(5, 0, 0));
         Assert.Single(Play.Active("hp(Clone)"));
         spawn.hpProbability = 0;
-        Assert.Equal(3, spawn.GetRandPersonalityType());
+        Assert.Equal(3, spawn.GetRandAwardType());
     }
 
     [Fact]
