@@ -178,8 +178,8 @@ public class DataInfo : MonoBehaviour
                 planeGrande = (int)dataDic["5"];
                 lifeNum = (int)dataDic["6"];
                 _gameState = (int)dataDic["7"];
-                isMusic = (int)dataDic["8"] == 1 ? true : false;
-                isSound = (int)dataDic["9"] == 1 ? true : false;
+                isMusic = (int)dataDic["8"] == 1;
+                isSound = (int)dataDic["9"] == 1;
                 bulletSpeed = dataDic["10"];
                 groupID = (int)dataDic["11"];
                 levelID = (int)dataDic["12"];

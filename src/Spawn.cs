@@ -279,8 +279,7 @@ public class Spawn : MonoBehaviour
         goldCount++;
         float pos = Random.Range(-1.83f, 1.83f);
         Instantiate(awardTypeGoldPrefab, new Vector3(pos, transform.position.y, 0), Quaternion.identity);
-        string eventStr = "event";
-        GameManager._instance.SendToAndroid_U2A("record", eventStr, "gold_appear");
+        GameManager._instance.SendToAndroid_U2A("record", "event", "gold_appear");
         // After the tenth gold reward, 0 is removed from awardList.
         if (goldCount == 10)
         {
@@ -293,7 +292,6 @@ public class Spawn : MonoBehaviour
     {
         diamondCount++;
         float pos = Random.Range(-1.83f, 1.83f);
-        string info = "event-diamond_appear";
         if (diamondCount == 2)
         {
             awardList.Remove(1);
@@ -304,7 +302,6 @@ public class Spawn : MonoBehaviour
     {
         shieldCount++;
         float pos = Random.Range(-1.83f, 1.83f);
-        string info = "event-shield_appear";
 
         if (shieldCount == 3)
         {

@@ -188,7 +188,6 @@ public class UIManager : MonoBehaviour
     IEnumerator ExporeOut(List<Transform> currencyObj)
     {
         List<Vector3> toPos = new List<Vector3>();
-        List<Vector3> fromPos = new List<Vector3>();
 
         foreach (var obj in currencyObj)
         {
@@ -197,7 +196,6 @@ public class UIManager : MonoBehaviour
             Vector3 toPosV3 = UnityEngine.Random.insideUnitCircle;
             toPosV3 = toPosV3 * range + obj.transform.position;
             toPos.Add(toPosV3);
-            fromPos.Add(obj.transform.position);
         }
 
         var timer = 0f;
@@ -207,7 +205,6 @@ public class UIManager : MonoBehaviour
 
             for (int i = 0; i < currencyObj.Count; i++)
             {
-                var from = fromPos[i];
                 var to = toPos[i];
                 var target = currencyObj[i];
 
@@ -229,7 +226,6 @@ public class UIManager : MonoBehaviour
     /// <returns></returns>
     IEnumerator FlyToPos(List<Transform> currencyObj, Vector3 to)
     {
-        Vector3 toPos = to;
         List<Vector3> fromPos = new List<Vector3>();
 
         foreach (var obj in currencyObj)
