@@ -298,7 +298,7 @@ public class Hero : MonoBehaviour
     public void SendToAndroid ()
     {
 
-        GameManager._instance.transfromGameState (3);
+        GameManager._instance.transfromGameState((int)GameState.Pause);
         string str = "1:" + GameManager._instance.score + "-2:" + (GameManager._instance.awardGold * DataInfo.Instance.levelGold)
             + "-3:" + GameManager._instance.awardDiamond + "-4:" + GameManager._instance.smallCount + "-5:" +
                     GameManager._instance.middleCount + "-6:" + GameManager._instance.bigCount + "-7:0";
@@ -334,7 +334,7 @@ public class Hero : MonoBehaviour
     public void ReBorn ()
     {
         spriteRender.sprite = planeSprite;
-        GameManager._instance.transfromGameState (1);
+        GameManager._instance.transfromGameState((int)GameState.Runing);
         planeTail.SetActive (true);
         isInvincible = true;
         spriteRender.color = new Color(1, 1, 1, 0.3f);

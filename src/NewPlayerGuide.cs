@@ -104,18 +104,18 @@ public class NewPlayerGuide : MonoBehaviour{
     {
         if (isFocus)
         {
-            GameManager._instance.transfromGameState(1);
+            GameManager._instance.transfromGameState((int)GameState.Runing);
         }
         else
         {
-            GameManager._instance.transfromGameState(3);
+            GameManager._instance.transfromGameState((int)GameState.Pause);
         }
     }
 
 
     public void SendToAndroidGuid()
     {
-        GameManager._instance.transfromGameState(3);
+        GameManager._instance.transfromGameState((int)GameState.Pause);
 
 #if UNITY_ANDROID && !UNITY_EDITOR
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

@@ -29,8 +29,8 @@ public class ReturnClick : MonoBehaviour
         {
             isPlayClickAudio = true;
         }
-        // State 3 is set before the results are sent.
-        GameManager._instance.transfromGameState(3);
+        // The game is paused before the results are sent.
+        GameManager._instance.transfromGameState((int)GameState.Pause);
         // Same "key:value-key:value" form as the host input, for example "1:120-2:30-...".
         string score = "1:" + GameManager._instance.score + "-2:" + GameManager._instance.awardGold + "-3:" + 
             GameManager._instance.awardDiamond + "-4:" + GameManager._instance.smallCount + "-5:" + GameManager._instance.middleCount +
